@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using GooglePlayGames.BasicApi;
+
+namespace GooglePlayGames.BasicApi.Events
+{
+    /// <summary>
+    /// Fetch results arrive through callbacks with a ResponseStatus. Increment steps are unsigned.
+    /// </summary>
+    public interface IEventsClient
+    {
+        void FetchAllEvents(DataSource source, Action<ResponseStatus, List<IEvent>> callback);
+        void FetchEvent(DataSource source, string eventId, Action<ResponseStatus, IEvent> callback);
+        void IncrementEvent(string eventId, uint stepsToIncrement);
+    }
+}
