@@ -35,6 +35,25 @@ public partial class RoadCreator : MonoBehaviour
     public int stessapos = 0;
 
     /// <summary>
+    /// Sets the sprite on grass itself, Grass0 or Grass1 at random, and gives vector a random
+    /// quarter turn about z, which the caller applies as eulerAngles.
+    /// </summary>
+    public GameObject getGrass(ref Vector3 vector)
+    {
+        var newGrass = grass;
+        SpriteRenderer sr = newGrass.GetComponent<SpriteRenderer>();
+        if (Random.value < 0.5f)
+        {
+            sr.sprite = Grass0;
+        }
+        else
+        {
+            sr.sprite = Grass1;
+        }
+        vector = new Vector3(0f, 0f, (int)(Random.value * 4) * 90f);
+        return newGrass;
+    }
+    /// <summary>
     /// Builds rows at the start. Lists keep creation order, so index 0 is the row at y 0, followed
     /// by the rows below it.
     /// </summary>
