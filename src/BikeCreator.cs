@@ -88,7 +88,7 @@ public class BikeCreator : MonoBehaviour {
 				Pos = new Vector3(7.68f, player.transform.position.y + rand, 0);
 				break;
 			case 4:
-				Pos = new Vector3(-7.78f, player.transform.position.y + rand, 0);
+				Pos = new Vector3(-7.68f, player.transform.position.y + rand, 0);
 				break;
 			case 5:
 				Pos = new Vector3(2.56f, player.transform.position.y + rand, 0);

@@ -211,6 +211,13 @@ public class GameTests
         player.transform.position = new Vector2(2.56f, 300f);
         cars.createCar();
         Assert.Single(cars.car_arr);
+        var bikes = Find<BikeCreator>();
+        bikes.mode = 2;
+        for (int i = 0; i < 100; i++)
+        {
+            bikes.createKillerBike();
+        }
+        Assert.All(bikes.bici_arr, b => Assert.Contains(System.Math.Abs(b.transform.position.x), new[] { 2.56f, 7.68f, 12.84f }));
     }
 
     [Fact]
