@@ -22,6 +22,7 @@ public class GameTests
         CultureInfo.CurrentUICulture = new CultureInfo("en-GB");
         Engine.build = Host.Build;
         Engine.quit = false;
+        Engine.lines.Clear();
     }
 
     static void Load(int scene, params string[] commands)
