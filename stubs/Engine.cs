@@ -86,9 +86,17 @@ namespace UnityEngine
             return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(s => s.enabled);
         }
 
+        /// <summary>As in Unity, a script's exception is logged and the frame goes on.</summary>
         static void Call(Component script, string method, params object[] args)
         {
-            script.GetType().GetMethod(method, Any)?.Invoke(script, args);
+            try
+            {
+                script.GetType().GetMethod(method, Any)?.Invoke(script, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Console.Error.WriteLine(script.GetType().Name + "." + method + ": " + e.InnerException);
+            }
         }
 
         static void Triggers()
