@@ -145,7 +145,7 @@ public static class Host
             }
             if (image != null)
             {
-                screen.Add(obj.name + ": " + image.sprite?.name + (image.color.ToString() == new Color(1, 1, 1).ToString() ? "" : " " + image.color));
+                screen.Add(obj.name + ": " + image.sprite?.name + (image.color.Equals(new Color(1, 1, 1)) ? "" : " " + image.color));
             }
             if (camera != null)
             {

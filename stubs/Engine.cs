@@ -21,7 +21,7 @@ namespace UnityEngine
         internal static int? next;
         static int frame;
         static List<(MonoBehaviour owner, IEnumerator routine, int until)> routines = new List<(MonoBehaviour, IEnumerator, int)>();
-        static HashSet<(GameObject, GameObject)> touching = new HashSet<(GameObject, GameObject)>();
+        static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         public static void Load(int level)
@@ -46,7 +46,7 @@ namespace UnityEngine
                 Call(script, "Start");
             }
             click?.Invoke();
-            foreach (var script in scripts.Where(s => s.started && s.enabled && s.gameObject.activeInHierarchy).ToList())
+            foreach (var script in scripts.Where(s => s.enabled && s.gameObject.activeInHierarchy).ToList())
             {
                 Call(script, "Update");
             }
@@ -101,8 +101,8 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var boxes = objects.Where(o => o.activeInHierarchy && o.GetComponent<BoxCollider2D>() != null).ToList();
-            var now = new HashSet<(GameObject, GameObject)>();
+            var boxes = objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<BoxCollider2D>()).Where(b => b != null).ToList();
+            var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             for (int i = 0; i < boxes.Count; i++)
             {
                 for (int j = i + 1; j < boxes.Count; j++)
@@ -115,25 +115,23 @@ namespace UnityEngine
             }
             foreach (var (a, b) in now.Where(pair => !touching.Contains(pair)).ToList())
             {
-                foreach (var script in a.components.OfType<MonoBehaviour>().ToList())
+                foreach (var script in a.gameObject.components.OfType<MonoBehaviour>().ToList())
                 {
-                    Call(script, "OnTriggerEnter2D", b.GetComponent<BoxCollider2D>());
+                    Call(script, "OnTriggerEnter2D", b);
                 }
-                foreach (var script in b.components.OfType<MonoBehaviour>().ToList())
+                foreach (var script in b.gameObject.components.OfType<MonoBehaviour>().ToList())
                 {
-                    Call(script, "OnTriggerEnter2D", a.GetComponent<BoxCollider2D>());
+                    Call(script, "OnTriggerEnter2D", a);
                 }
             }
             touching = now;
         }
 
-        static bool Overlap(GameObject a, GameObject b)
+        static bool Overlap(BoxCollider2D a, BoxCollider2D b)
         {
-            var boxA = a.GetComponent<BoxCollider2D>();
-            var boxB = b.GetComponent<BoxCollider2D>();
-            float dx = a.transform.position.x + boxA.offset.x - b.transform.position.x - boxB.offset.x;
-            float dy = a.transform.position.y + boxA.offset.y - b.transform.position.y - boxB.offset.y;
-            return Math.Abs(dx) < (boxA.size.x + boxB.size.x) / 2 && Math.Abs(dy) < (boxA.size.y + boxB.size.y) / 2;
+            float dx = a.transform.position.x + a.offset.x - b.transform.position.x - b.offset.x;
+            float dy = a.transform.position.y + a.offset.y - b.transform.position.y - b.offset.y;
+            return Math.Abs(dx) < (a.size.x + b.size.x) / 2 && Math.Abs(dy) < (a.size.y + b.size.y) / 2;
         }
     }
 }

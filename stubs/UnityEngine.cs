@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
@@ -235,11 +236,7 @@ namespace UnityEngine
 
         public static Camera main
         {
-            get
-            {
-                var found = Engine.objects.Find(o => o.activeInHierarchy && o.GetComponent<Camera>() != null);
-                return found == null ? null : found.GetComponent<Camera>();
-            }
+            get { return Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); }
         }
 
         public Ray ScreenPointToRay(Vector3 position)
@@ -288,11 +285,12 @@ namespace UnityEngine
     /// </summary>
     public static class PlayerPrefs
     {
-        static Dictionary<string, float> values = new Dictionary<string, float>();
+        static Dictionary<string, double> values = new Dictionary<string, double>();
 
         public static int GetInt(string key)
         {
-            return (int)GetFloat(key);
+            double value;
+            return values.TryGetValue(key, out value) ? (int)value : 0;
         }
 
         public static void SetInt(string key, int value)
@@ -302,8 +300,8 @@ namespace UnityEngine
 
         public static float GetFloat(string key)
         {
-            float value;
-            return values.TryGetValue(key, out value) ? value : 0;
+            double value;
+            return values.TryGetValue(key, out value) ? (float)value : 0;
         }
 
         public static void SetFloat(string key, float value)
