@@ -62,8 +62,11 @@ public class BikeCreator : MonoBehaviour {
 			}
 			bici_arr.Add((GameObject)Instantiate(getRandomBici(), Pos, new Quaternion(0, 0, 0, 0)));
 		}
-		// Removes at most one bike per call, once it is more than distance units behind the
-		// player.
+		// Drops bikes already destroyed elsewhere, then removes at most one bike per call, once it
+		// is more than distance units behind the player.
+		while (bici_arr.Count > 0 && !bici_arr[0]) {
+			bici_arr.RemoveAt(0);
+		}
 		if (bici_arr.Count > 0 && bici_arr[0]) {
 			if (player.transform.position.y - bici_arr[0].transform.position.y > distance) {
 				Destroy(bici_arr[0]);
@@ -103,6 +106,9 @@ public class BikeCreator : MonoBehaviour {
 			bici_arr.Add((GameObject)Instantiate(getRandomBici(), Pos, new Quaternion(0, 0, 0, 0)));
 		}
 		// Culling here waits until at least two bikes are tracked.
+		while (bici_arr.Count > 1 && !bici_arr[0]) {
+			bici_arr.RemoveAt(0);
+		}
 		if (bici_arr.Count > 1 && bici_arr[0]) {
 			if (player.transform.position.y - bici_arr[0].transform.position.y > distance) {
 				Destroy(bici_arr[0]);

@@ -23,6 +23,8 @@ public class CarCreator : MonoBehaviour {
 	public int distance = 35;
 	public GameObject car;
 	public List<GameObject> car_arr = new List<GameObject>();
+	private Vector2 carOffset;
+	private Vector2 carSize;
 	
 
 	
@@ -90,7 +92,7 @@ public class CarCreator : MonoBehaviour {
 				break;
 			}
 			// The last four sprites get their own collider offset and size on the same shared
-			// object.
+			// object, which createCar sets back once it is copied.
 			if (n >= 13 && n <= 16) {
 				BoxCollider2D coll = macchina16.GetComponent<BoxCollider2D>();
 				coll.offset = new Vector2(0.009070158f, 0.01881886f);
@@ -173,9 +175,14 @@ public class CarCreator : MonoBehaviour {
 				break;
 			}
 			car_arr.Add((GameObject)Instantiate(getRandomCar(), Pos, new Quaternion(0, 0, 0, 0)));
+			car.GetComponent<BoxCollider2D>().offset = carOffset;
+			car.GetComponent<BoxCollider2D>().size = carSize;
 		}
-		// Culls only the oldest car, only while two or more are tracked and it is over distance
-		// units behind.
+		// Drops cars already destroyed elsewhere, then culls only the oldest car, only while two or
+		// more are tracked and it is over distance units behind.
+		while (car_arr.Count > 1 && !car_arr[0]) {
+			car_arr.RemoveAt(0);
+		}
 		if (car_arr.Count > 1 && car_arr[0]) {
 			if (player.transform.position.y - car_arr[0].transform.position.y > distance) {
 				Destroy(car_arr[0]);
@@ -196,6 +203,8 @@ public class CarCreator : MonoBehaviour {
 	/// </summary>
 	void Start() {
 		mode = PlayerPrefs.GetInt ("Mode");
+		carOffset = car.GetComponent<BoxCollider2D>().offset;
+		carSize = car.GetComponent<BoxCollider2D>().size;
 	}
 
 	void Update () {

@@ -149,9 +149,11 @@ public class ChangeScript : MonoBehaviour {
 			// loads.
 			ads4++;
 		}
-		// The unlock runs once, on the third finished view, and is kept in Macchina4Unlocked.
+		// The unlock runs once, on the third finished view, and is kept in Macchina4Unlocked; the
+		// shown model 4 is then saved in place of 3.
 		if (ads4 == 3) {
 			PlayerPrefs.SetInt("Macchina4Unlocked", 1);
+			PlayerPrefs.SetInt("CarModel", car);
 			carImage.color = new Color(1,1,1);
 			clrText.text = "change color:";
 			terrainText.text = "change terrain:";

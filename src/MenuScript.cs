@@ -17,9 +17,7 @@ public class MenuScript : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // nmode keeps the value read here. On first run the write below sets the stored mode to 1,
-        // but nmode stays 0, so the switch matches no case and the logo and text keep their scene
-        // values.
+        // On first run the stored mode is 0; the write below sets it, and nmode, to 1.
         nmode = PlayerPrefs.GetInt("Mode");
         // GetInt returns 0 for a missing key, so a fresh install starts with a stored record of 1.
         if (PlayerPrefs.GetInt("Record") == 0)
@@ -33,6 +31,7 @@ public class MenuScript : MonoBehaviour
         if (nmode == 0)
         {
             PlayerPrefs.SetInt("Mode", 1);
+            nmode = 1;
         }
 
         switch (nmode)

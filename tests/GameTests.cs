@@ -145,7 +145,7 @@ public class GameTests
         Host.Run("unlock4");
         Assert.Equal(1, PlayerPrefs.GetInt("Macchina4Unlocked"));
         Assert.Null(GameObject.Find("adsText"));
-        Load(4, "model");
+        Load(4);
         Assert.Equal(4, PlayerPrefs.GetInt("CarModel"));
         Assert.True(GameObject.Find("color").activeSelf);
     }
@@ -219,6 +219,20 @@ public class GameTests
             bikes.createKillerBike();
         }
         Assert.All(bikes.bici_arr, b => Assert.Contains(System.Math.Abs(b.transform.position.x), new[] { 2.56f, 7.68f, 12.84f }));
+        cars.mode = 1;
+        for (int i = 0; i < 300; i++)
+        {
+            cars.createCar();
+        }
+        Assert.All(cars.car_arr, c => Assert.Equal(int.Parse(c.GetComponent<SpriteRenderer>().sprite.name.Substring(8)) >= 12 ? 1.641071f : 1.5f, c.GetComponent<BoxCollider2D>().size.x));
+        Object.Destroy(cars.car_arr[0]);
+        Object.Destroy(bikes.bici_arr[0]);
+        Host.Run("1");
+        player.transform.position = new Vector2(2.56f, 9000f);
+        int carsTracked = cars.car_arr.Count, bikesTracked = bikes.bici_arr.Count;
+        cars.createCar();
+        bikes.createNormalBike();
+        Assert.True(cars.car_arr.Count < carsTracked && bikes.bici_arr.Count < bikesTracked);
     }
 
     [Fact]
