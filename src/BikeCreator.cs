@@ -19,7 +19,6 @@ public class BikeCreator : MonoBehaviour {
 	/// Sets the sprite on bici itself; the caller's Instantiate then copies it with that sprite.
 	/// </summary>
 	public GameObject getRandomBici(){
-		GameObject bike = bici;
 		Sprite bici_sprite = bici0;
 		// Random.value can be 1.0, giving 5, which matches no case and keeps bici0.
 		int n = (int)(Random.value*4 + 1);
@@ -38,9 +37,9 @@ public class BikeCreator : MonoBehaviour {
 			break;
 			
 		}
-		SpriteRenderer renderer = bike.GetComponent<SpriteRenderer>();
+		SpriteRenderer renderer = bici.GetComponent<SpriteRenderer>();
 		renderer.sprite = bici_sprite;
-		return bike;
+		return bici;
 	}
 	public void createNormalBike() {
 		float rand = Random.value * 66 + 66;

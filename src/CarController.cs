@@ -39,21 +39,20 @@ public class CarController : MonoBehaviour {
 		}
 	}
 	public GameObject getRandomBlood(){
-		GameObject bloodObj = blood;
-		SpriteRenderer rendereblood1 = bloodObj.GetComponent<SpriteRenderer>();
+		SpriteRenderer renderer = blood.GetComponent<SpriteRenderer>();
 		int n = (int)(UnityEngine.Random.value*3 + 1);
 		switch(n){
 		case 1:
-			rendereblood1.sprite = blood0;
+			renderer.sprite = blood0;
 			break;
 		case 2:
-			rendereblood1.sprite = blood1;
+			renderer.sprite = blood1;
 			break;
 		case 3:
-			rendereblood1.sprite = blood2;
+			renderer.sprite = blood2;
 			break;
 		}
-		return bloodObj;
+		return blood;
 	}
 	public void killBike(Vector3 pos){
 		blood_arr.Add((GameObject)Instantiate(getRandomBlood(), pos, new Quaternion(0, 0, 0, 0)));

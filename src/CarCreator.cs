@@ -33,7 +33,6 @@ public class CarCreator : MonoBehaviour {
 	/// mode 2 from the first 12, and any other mode gets macchina0.
 	/// </summary>
 	public GameObject getRandomCar(){
-		GameObject macchina16 = car;
 		Sprite macchina = macchina0;
 		if (mode == 1) {
 			// Random.value can be 1.0, giving 17, which falls to the default.
@@ -94,7 +93,7 @@ public class CarCreator : MonoBehaviour {
 			// The last four sprites get their own collider offset and size on the same shared
 			// object, which createCar sets back once it is copied.
 			if (n >= 13 && n <= 16) {
-				BoxCollider2D coll = macchina16.GetComponent<BoxCollider2D>();
+				BoxCollider2D coll = car.GetComponent<BoxCollider2D>();
 				coll.offset = new Vector2(0.009070158f, 0.01881886f);
 				coll.size = new Vector2(1.641071f, 2.388003f);
 			}
@@ -143,9 +142,9 @@ public class CarCreator : MonoBehaviour {
 				break;
 			}
 		}
-		SpriteRenderer renderer1 = macchina16.GetComponent<SpriteRenderer>();
-		renderer1.sprite = macchina;
-		return macchina16;
+		SpriteRenderer renderer = car.GetComponent<SpriteRenderer>();
+		renderer.sprite = macchina;
+		return car;
 	}
 
 	

@@ -83,10 +83,9 @@ public class PlayerController : MonoBehaviour
     }
     public GameObject getRandomBlood()
     {
-        // This is the prefab itself, not a copy, so the sprite set here persists on the prefab and
+        // blood is the prefab itself, not a copy, so the sprite set here persists on the prefab and
         // is what Instantiate copies.
-        var newBlood = blood;
-        SpriteRenderer sr = newBlood.GetComponent<SpriteRenderer>();
+        SpriteRenderer sr = blood.GetComponent<SpriteRenderer>();
         // Random.value can be exactly 1, which gives 4. No case matches 4, so the prefab keeps its
         // last sprite.
         int randSprite = (int)(Random.value * 3 + 1);
@@ -102,7 +101,7 @@ public class PlayerController : MonoBehaviour
                 sr.sprite = blood2;
                 break;
         }
-        return newBlood;
+        return blood;
     }
     public void killBike(Vector3 pos)
     {

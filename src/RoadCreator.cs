@@ -40,8 +40,7 @@ public partial class RoadCreator : MonoBehaviour
     /// </summary>
     public GameObject getGrass(ref Vector3 vector)
     {
-        var newGrass = grass;
-        SpriteRenderer sr = newGrass.GetComponent<SpriteRenderer>();
+        SpriteRenderer sr = grass.GetComponent<SpriteRenderer>();
         if (Random.value < 0.5f)
         {
             sr.sprite = Grass0;
@@ -51,7 +50,7 @@ public partial class RoadCreator : MonoBehaviour
             sr.sprite = Grass1;
         }
         vector = new Vector3(0f, 0f, (int)(Random.value * 4) * 90f);
-        return newGrass;
+        return grass;
     }
     /// <summary>
     /// Builds rows at the start. Lists keep creation order, so index 0 is the row at y 0, followed
@@ -72,8 +71,6 @@ public partial class RoadCreator : MonoBehaviour
                 grass_DXs[grass_DXs.Count - 1].transform.eulerAngles = vector;
             }
             var posSX = new Vector3(-17.96f, i, 1);
-            quat = new Quaternion(0, 0, 0, 0);
-            vector = new Vector3(0f, 0f, 0f);
 
             grass_SXs.Add(Instantiate(getGrass(ref vector), posSX, quat) as GameObject);
             if (randomGrass)
@@ -81,7 +78,6 @@ public partial class RoadCreator : MonoBehaviour
                 grass_SXs[grass_SXs.Count - 1].transform.eulerAngles = vector;
             }
             var posR = new Vector3(0, i, 1);
-            quat = new Quaternion(0, 0, 0, 0);
 
             road_arr.Add(Instantiate(road, posR, quat) as GameObject);
         }
@@ -95,13 +91,10 @@ public partial class RoadCreator : MonoBehaviour
             grass_DXs.Add(Instantiate(getGrass(ref vector), posDX, quat) as GameObject);
             grass_DXs[grass_DXs.Count - 1].transform.eulerAngles = vector;
             var posSX = new Vector3(-17.96f, i, 1);
-            quat = new Quaternion(0, 0, 0, 0);
-            vector = new Vector3(0f, 0f, 0f);
 
             grass_SXs.Add(Instantiate(getGrass(ref vector), posSX, quat) as GameObject);
             grass_SXs[grass_SXs.Count - 1].transform.eulerAngles = vector;
             var posR = new Vector3(0, i, 1);
-            quat = new Quaternion(0, 0, 0, 0);
 
             road_arr.Add(Instantiate(road, posR, quat) as GameObject);
         }
@@ -137,8 +130,6 @@ public partial class RoadCreator : MonoBehaviour
 
 
             var posSX = new Vector3(-17.96f, actposR + 5.12f, 1);
-            quat = new Quaternion(0, 0, 0, 0);
-            vector = new Vector3(0f, 0f, 0f);
             if (randomGrass)
             {
                 grass_SXs.Add(Instantiate(getGrass(ref vector), posSX, quat) as GameObject);
@@ -155,7 +146,6 @@ public partial class RoadCreator : MonoBehaviour
 
 
             var posR = new Vector3(0, actposR + 5.12f, 1);
-            quat = new Quaternion(0, 0, 0, 0);
             road_arr.Add(Instantiate(road, posR, quat) as GameObject);
         }
         if ((actpos.y - road_arr[0].transform.position.y) > 35f)
@@ -180,13 +170,10 @@ public partial class RoadCreator : MonoBehaviour
             grass_DXs.Add(Instantiate(getGrass(ref vector), posDX, quat) as GameObject);
             grass_DXs[grass_DXs.Count - 1].transform.eulerAngles = vector;
             var posSX = new Vector3(-17.96f, i, 1);
-            quat = new Quaternion(0, 0, 0, 0);
-            vector = new Vector3(0f, 0f, 0f);
 
             grass_SXs.Add(Instantiate(getGrass(ref vector), posSX, quat) as GameObject);
             grass_SXs[grass_SXs.Count - 1].transform.eulerAngles = vector;
             var posR = new Vector3(0, i, 1);
-            quat = new Quaternion(0, 0, 0, 0);
             road_arr.Add(Instantiate(road, posR, quat) as GameObject);
         }
     }
@@ -202,8 +189,7 @@ public partial class RoadCreator : MonoBehaviour
             road = road1;
             Grass0 = Grass2;
             Grass1 = Grass3;
-            Color sky;
-            sky = new Color();
+            Color sky = new Color();
             sky.r = 0.99f;
             sky.g = 0.70f;
             sky.b = 0.30f;
@@ -214,8 +200,7 @@ public partial class RoadCreator : MonoBehaviour
             road = road2;
             Grass0 = Grass4;
             Grass1 = Grass5;
-            Color sky;
-            sky = new Color();
+            Color sky = new Color();
             sky.r = 1f;
             sky.g = 1f;
             sky.b = 1f;
