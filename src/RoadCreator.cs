@@ -101,7 +101,7 @@ public partial class RoadCreator : MonoBehaviour
     }
     /// <summary>
     /// Each call appends two rows above the newest road tile and removes at most one oldest row, if
-    /// it is more than 35 units below the player.
+    /// it is more than destrDistance units below the player.
     /// </summary>
     public void create()
     {
@@ -148,7 +148,7 @@ public partial class RoadCreator : MonoBehaviour
             var posR = new Vector3(0, actposR + 5.12f, 1);
             road_arr.Add(Instantiate(road, posR, quat) as GameObject);
         }
-        if ((actpos.y - road_arr[0].transform.position.y) > 35f)
+        if ((actpos.y - road_arr[0].transform.position.y) > destrDistance)
         {
             Destroy(grass_DXs[0]);
             grass_DXs.RemoveAt(0);
