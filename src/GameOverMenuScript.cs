@@ -34,28 +34,26 @@ public class GameOverMenuScript : MonoBehaviour {
 		}else if(mode == 2){
 			precord = PlayerPrefs.GetInt ("RecordKiller");
 		}
-		{
 		if (mode == 1) {
-				pscore = PlayerPrefs.GetInt ("Score");
-			}else if(mode == 2){
-				pscore = PlayerPrefs.GetInt ("ScoreKiller");
-			}
-			// Only a strictly higher score is saved and reported; the report result is ignored.
-			if (pscore > precord){
-				precord = pscore;
-				if (mode == 1) {
-					PlayerPrefs.SetInt ("Record", precord);
-					Social.ReportScore(precord,
-						"LEADERBOARD_NORMAL_ID",
-						(bool success) => {
-						});
-				}else if (mode == 2){
-					PlayerPrefs.SetInt ("RecordKiller", precord);
-					Social.ReportScore(precord,
-						"LEADERBOARD_KILLER_ID",
-						(bool success) => {
-						});
-				}
+			pscore = PlayerPrefs.GetInt ("Score");
+		}else if(mode == 2){
+			pscore = PlayerPrefs.GetInt ("ScoreKiller");
+		}
+		// Only a strictly higher score is saved and reported; the report result is ignored.
+		if (pscore > precord){
+			precord = pscore;
+			if (mode == 1) {
+				PlayerPrefs.SetInt ("Record", precord);
+				Social.ReportScore(precord,
+					"LEADERBOARD_NORMAL_ID",
+					(bool success) => {
+					});
+			}else if (mode == 2){
+				PlayerPrefs.SetInt ("RecordKiller", precord);
+				Social.ReportScore(precord,
+					"LEADERBOARD_KILLER_ID",
+					(bool success) => {
+					});
 			}
 		}
 		if (mode == 1) {
