@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public partial class RoadCreator : MonoBehaviour
+public class RoadCreator : MonoBehaviour
 {
 
     /// <summary>
